@@ -1,0 +1,29 @@
+using UnityEngine;
+
+public class PlowedGround : MonoBehaviour {
+
+	public GameObject playerTree;
+	public GameObject snowman;
+	public GameObject[] spawnZones;
+	bool treePlanted = false;
+
+	void OnTriggerEnter(Collider other){
+		if (other.tag == "Player") {
+			Player player = other.GetComponent<Player> ();
+			if (!treePlanted && player.getNumberOfSeeds () > 0) {
+				player.removeSeed ();
+				treePlanted = true;
+				GameObject newPlayerTree = (GameObject) Instantiate (this.playerTree, new Vector3(this.transform.position.x, this.transform.position.y, this.transform.position.z) , Quaternion.identity);
+				newPlayerTree.transform.SetParent (this.gameObject.transform);
+				spawnMonsters ();
+				Destroy (this.transform.Find ("Point light").gameObject); //destroy spotlight on plowed ground
+			}
+		}
+	}
+
+	void spawnMonsters(){
+		foreach (GameObject spawnZone in this.spawnZones) {
+			Instantiate (this.snowman, spawnZone.transform.position, Quaternion.identity);
+		}
+	}
+}
