@@ -101,7 +101,7 @@ public static class Scene {
 			PlowedGround plowedGround = ground.AddComponent<PlowedGround> ();
 			plowedGround.playerTree = tree;
 			plowedGround.snowman = snowman;
-			plowedGround.spawnZones = new[] { make ("SpawnZone", x, 0, 45), make ("SpawnZone", x, 0, -20) };
+			plowedGround.spawnZones = new[] { make ("SpawnZone", x + 25, 0, 20), make ("SpawnZone", x, 0, -20) };
 		}
 		make ("DarkZone", 0, 0, 60).AddComponent<FogZone> ();
 		make ("LightZone", 0, 0, -10).AddComponent<FogZone> ().goLight = true;
@@ -176,7 +176,7 @@ public static class Scene {
 		string shown = string.Join (" | ", new[] {
 			text ("Seeds_UI"), text ("Logs_UI"), "lives " + player.GetComponent<Player> ().getLivesLeft (),
 			player.GetComponent<CharacterController> ().enabled ? null : "no control",
-			string.Join (" ", Host.labels).Trim () == "" ? null : string.Join (" ", Host.labels),
+			Host.labels.Count == 0 ? null : string.Join (" ", Host.labels),
 			string.Format (CultureInfo.InvariantCulture, "fog {0:0.00} {1:0.00} {2:0.00} {3:0.000}", fog.r, fog.g, fog.b, RenderSettings.fogDensity),
 			"camera " + new[] { "Main Camera", "LoseCamera", "WinCamera" }.First (c => GameObject.Find (c).GetComponent<Camera> ().enabled),
 			string.Format (CultureInfo.InvariantCulture, "view {0:0} {1:0}", view.y, view.x),

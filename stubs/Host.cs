@@ -48,9 +48,9 @@ namespace UnityEngine {
 				levels[Application.loadedLevel] ();
 			}
 			List<Behaviour> behaviours = new List<Behaviour> ();
-			foreach (GameObject g in scene.ToArray ()) {
+			foreach (GameObject g in scene.FindAll (g => g.live)) {
 				foreach (Component c in g.components) {
-					if (c is Behaviour b && g.live) {
+					if (c is Behaviour b) {
 						behaviours.Add (b);
 					}
 				}

@@ -79,11 +79,14 @@ public class Jobs {
 
 	[Fact]
 	public void snowmenHunt () {
-		Assert.Contains ("snowmen 2 (dead 0)", run ("walk DarkZone", "wait 5", "walk MagicChest", "walk PlowedGround1"));
-		run ("wait 1");
+		string hunt = run ("walk DarkZone", "wait 5", "walk LogStack", "walk MagicChest", "walk PlowedGround1") + run ("wait 1");
 		Assert.All (GameObject.FindGameObjectsWithTag ("Enemy"), g => Assert.Equal (0.5f, g.GetComponent<Animator> ().floats["speed"]));
-		Assert.Contains ("Snowman attack, attack", waitFor ("no control"));
-		Assert.Contains ("lives 2 | FPS", waitFor ("Life_3 lostLife"));
+		hunt += waitFor ("no control");
+		Assert.Contains ("idle", hunt);
+		Assert.Contains ("Snowman attack, attack", hunt);
+		run ("wait 1");
+		Assert.Equal (90, GameObject.Find ("Player").transform.localEulerAngles.y, 0);
+		Assert.Contains ("Seeds: 0/1 | Logs: 0/2 | lives 2 | FPS", waitFor ("Life_3 lostLife"));
 		Assert.Equal (Vector3.zero, position ("Player"));
 		run ("wait 1.1");
 		Assert.All (GameObject.FindGameObjectsWithTag ("Enemy"), g => Assert.True (g.GetComponent<NavMeshAgent> ().velocity != Vector3.zero));
@@ -120,7 +123,9 @@ public class Jobs {
 		Assert.False (find<Camera> ("Main Camera").enabled || find<AudioListener> ("Main Camera").enabled || find<AudioListener> ("WinCamera").enabled);
 		CanvasGroup screen = find<CanvasGroup> ("UI_GameOver");
 		Assert.True (screen.alpha == 1 && screen.interactable && screen.blocksRaycasts && Cursor.visible);
-		Assert.Contains ("fog 0.40 0.10 0.10 0.075", run ("wait 20"));
+		string over = run ("wait 20");
+		Assert.Contains ("no control", over);
+		Assert.Contains ("fog 0.40 0.10 0.10 0.075", over);
 		Assert.Equal (24, count ("Snowman"));
 
 		find<GameState> ("GameState").loseGame ();
@@ -137,7 +142,9 @@ public class Jobs {
 		Assert.Contains ("snowmen 4 (dead 4) | trees 2 | Congratulations, you've saved Christmas! | heard ", won);
 		Assert.Contains ("die, Snowman die", won);
 		Assert.Equal (0.6f, RenderSettings.ambientIntensity);
-		Assert.Contains ("fog 0.90 0.90 1.00 0.010", run ("wait 20"));
+		string gifts20 = run ("wait 20");
+		Assert.Contains ("fog 0.90 0.90 1.00 0.010 | camera WinCamera", gifts20);
+		Assert.Contains ("trees 2 | Congratulations, you've saved Christmas! | heard gift", gifts20);
 		GameObject[] gifts = Host.scene.Where (g => g.name.EndsWith ("Gift")).ToArray ();
 		Assert.Equal (98, gifts.Length);
 		Assert.All (gifts, g => Assert.True (g.transform.position.y == 20 && g.GetComponent<BoxCollider> () && g.GetComponent<Rigidbody> ().mass is >= 1 and <= 5));
