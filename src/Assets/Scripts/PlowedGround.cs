@@ -13,7 +13,7 @@ public class PlowedGround : MonoBehaviour {
 			if (!treePlanted && player.getNumberOfSeeds () > 0) {
 				player.removeSeed ();
 				treePlanted = true;
-				GameObject newPlayerTree = (GameObject) Instantiate (this.playerTree, new Vector3(this.transform.position.x, this.transform.position.y, this.transform.position.z) , Quaternion.identity);
+				GameObject newPlayerTree = (GameObject) Instantiate (this.playerTree, this.transform.position, Quaternion.identity);
 				newPlayerTree.transform.SetParent (this.gameObject.transform);
 				spawnMonsters ();
 				Destroy (this.transform.Find ("Point light").gameObject); //destroy spotlight on plowed ground
