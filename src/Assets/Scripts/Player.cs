@@ -39,7 +39,7 @@ public class Player : MonoBehaviour {
 	}
 
 	public void respawn(){
-		this.gameObject.GetComponent<Player>().loseLife ();
+		this.loseLife ();
 
 		if (!gameState.isGameOver ()) {
 			GameObject.Find ("FogController").GetComponent<FogController>().GoLight();
@@ -94,8 +94,8 @@ public class Player : MonoBehaviour {
 			sfx.PlayOneShot (putDownLogSound);
 			this.removeLog();
 			lastFireCreationTime = Time.time;
-			Vector3 playerFireTransform = this.transform.position + (this.transform.forward * 1.2f); //fire will spawn in front of player
-			GameObject newFire = (GameObject) Instantiate (playerFire, playerFireTransform, Quaternion.identity);
+			Vector3 playerFirePosition = this.transform.position + (this.transform.forward * 1.2f); //fire will spawn in front of player
+			Instantiate (playerFire, playerFirePosition, Quaternion.identity);
 		}
 	}
 
