@@ -109,9 +109,9 @@ public class GameState : MonoBehaviour {
 		if (!gameOver) {
 			gameOver = true;
 
-			GameObject[] g = GameObject.FindGameObjectsWithTag ("Enemy");
-			foreach (GameObject o in g) {
-				o.GetComponent<Snowman>().kill();
+			GameObject[] enemies = GameObject.FindGameObjectsWithTag ("Enemy");
+			foreach (GameObject enemy in enemies) {
+				enemy.GetComponent<Snowman>().kill();
 			}
 
 			GameObject.Find("LoseCamera").GetComponent<Camera>().enabled = false;
@@ -188,9 +188,9 @@ public class GameState : MonoBehaviour {
 
 			GameObject newGift = (GameObject) Instantiate(giftPrefab,giftSpawn,Quaternion.identity);
 			Rigidbody rigidBody = newGift.AddComponent<Rigidbody>();
-			BoxCollider boxCollider = newGift.AddComponent<BoxCollider>();
+			newGift.AddComponent<BoxCollider>();
 
-			rigidBody.mass = 1.0f * Random.Range (1f,5f);
+			rigidBody.mass = Random.Range (1f,5f);
 		}
 	}
 }
