@@ -23,7 +23,7 @@ public class FpsCounter : MonoBehaviour {
 		{
 			fps = frame;
 			frame = 0;
-			frameStartTime = Time.realtimeSinceStartup;;
+			frameStartTime = Time.realtimeSinceStartup;
 		}
  
 		// Show FPS instead of stating to the console
